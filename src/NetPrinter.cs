@@ -2090,6 +2090,7 @@ namespace CalmeVik.GBMMS.Windows.POS.Print
             data.Columns.Add("Amount", "Amount");
 
             // Four sample herbal rows, enough to fill one 120 mm line or two 78 mm lines.
+            data.AllowUserToAddRows = false;
             data.RowCount = 4;
             data.Rows[0].Cells["ID"].Value = 1;
             data.Rows[0].Cells["Name"].Value = "黄连";
@@ -2130,6 +2131,7 @@ namespace CalmeVik.GBMMS.Windows.POS.Print
             data.Columns.Add("SUM", "SUM");
             // Two sample rows with every column the medicine layouts read, so no cell lookup by
             // name fails.
+            data.AllowUserToAddRows = false;
             data.RowCount = 2;
             data.Rows[0].Cells["ID"].Value = 1;
             data.Rows[0].Cells["Name"].Value = "三九感冒";

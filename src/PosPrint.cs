@@ -203,7 +203,7 @@ namespace CalmeVik.GBMMS.Windows.POS.Print
                 // not checked.
                 if (!ParaPort.print(HEAD))
                     throw new Exception("打印错误");
-                if (ticket.MDCType == MdcType.MdcOTC)
+                if (ticket.MDCType == MdcType.Medicine)
                     ParaPort.print(GetMdcTXTPrint(ticket));
                 else
                     ParaPort.print(GetMdcChsTXTPrint(ticket));
