@@ -325,6 +325,9 @@ namespace CalmeVik.GBMMS.Windows.POS.Print
                   // The port is only opened for COM1 and COM2. For any BoxPort not listed below,
                   // nothing is sent and no error is shown.
                   System.IO.Ports.SerialPort serialPort = new System.IO.Ports.SerialPort(BoxPort);
+                  // Latin-1 sends each character as its byte. The default ASCII would send 0xFA and
+                  // 0xFF as '?'.
+                  serialPort.Encoding = Encoding.GetEncoding(28591);
                 
                 switch (BoxPort)
                 {
