@@ -201,7 +201,7 @@ namespace CalmeVik.GBMMS.Windows.POS.Print
             {
                 // Only a failed header raises an error. The result of printing the ticket body is
                 // not checked.
-                if (!ParaPort.print(HEAD))
+                if (!ParaPort.print(HEAD + Environment.NewLine))
                     throw new Exception("打印错误");
                 if (ticket.MDCType == MdcType.Medicine)
                     ParaPort.print(GetMdcTXTPrint(ticket));

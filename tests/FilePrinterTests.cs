@@ -38,7 +38,7 @@ namespace CalmeVik.GBMMS.Windows.POS.Print.Tests
             Devices.Run(() => new PosPrint(0).Print(ticket));
 
             string text = Received();
-            Assert.StartsWith(new string(' ', 13) + "康宁大药房单号：X2612130000001", text);
+            Assert.StartsWith(new string(' ', 13) + "康宁大药房" + Environment.NewLine + "单号：X2612130000001", text);
             Assert.Contains("1.阿莫西林胶囊", text);
             Assert.Contains("2.阿莫西林胶囊", text);
             Assert.Contains("      2×12.50\t25.00", text);
