@@ -549,7 +549,7 @@ namespace CalmeVik.GBMMS.Windows.POS.Print
                 }
 
                 // 向并行端口送出数据
-                WriteFile(iHandle, // 文件句柄
+                boolTmep = WriteFile(iHandle, // 文件句柄
                     buffer_byte, // 写入数据的缓冲区指针
                     buffer_byte.Length, // 要写入数据的字节数
                     err, // 实际写入数据的字节数
@@ -565,10 +565,9 @@ namespace CalmeVik.GBMMS.Windows.POS.Print
             finally
             {
                 // 关闭并行端口
-                boolTmep = CloseHandle(iHandle);
+                CloseHandle(iHandle);
             }
-            // The result comes from CloseHandle, not from WriteFile. A true result does not show
-            // that the bytes reached the printer.
+            // The result comes from WriteFile: false when the bytes did not reach the port.
             return boolTmep;
         }
     }

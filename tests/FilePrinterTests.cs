@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Text;
 using CalmeVik.GBMMS.Facade;
@@ -78,6 +79,18 @@ namespace CalmeVik.GBMMS.Windows.POS.Print.Tests
             Assert.Equal(sample, Received());
             Assert.Contains("康宁大药房", sample);
             Assert.Contains("合计：8  收银：7", sample);
+        }
+
+        // A printer that takes no bytes, as when it is out of paper.
+        [Fact]
+        public void PrintThatTheParallelPortRefusesThrows()
+        {
+            File.Delete(port);
+            Process.Start("ln", "-s /dev/full " + port).WaitForExit();
+            Ticket ticket = Tickets.Create(MdcType.Medicine, "58mm", 0, true, 2, 0);
+
+            Exception error = Assert.Throws<Exception>(() => new FilePrinter().Print(ticket));
+            Assert.Equal("打印错误", error.Message);
         }
 
         [Fact]
