@@ -1562,9 +1562,9 @@ namespace CalmeVik.GBMMS.Windows.POS.Print
             pd.DocumentName = "Print WorkOverTicket";            
             //小票打印
             int width = Convert.ToInt32(Math.Truncate(58 / 25.2 * 100));
-            // The handover slip has a fixed length of 13 item lines plus the title, regardless of
-            // how many EndPay entries it lists.
-            int length = itemFont.Height * 13 + titleFont.Height;
+            // Page length covers every line PrintOverHand advances: 10 fixed lines, one line per
+            // EndPay entry and the PosEndBlank trailing lines of PrintBlank, plus the title.
+            int length = itemFont.Height * (10 + workTicket.EndPay.Count + CurTicket.PosEndBlank) + titleFont.Height;
             PaperSize papSize = new PaperSize("58", width, length);
             pd.PrintPage += new PrintPageEventHandler(PrintOverHand);
             // 小票打印参数设置

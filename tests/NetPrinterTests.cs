@@ -93,7 +93,7 @@ namespace CalmeVik.GBMMS.Windows.POS.Print.Tests
             ticket.Title = "交班单";
             ticket.WorkOver = "7";
             ticket.Time = "2026.12.13 18:00";
-            string[] ways = { "现金", "医保卡", "银行卡" };
+            string[] ways = { "现金", "医保卡", "银行卡", "支付宝", "微信" };
             for (int i = 0; i < payWays; i++)
                 ticket.EndPay.Add(ways[i], 100m * (i + 1));
             ticket.Sum = 600m;
@@ -101,12 +101,17 @@ namespace CalmeVik.GBMMS.Windows.POS.Print.Tests
             return ticket;
         }
 
+        // 10 fixed lines, a line for each pay way and the last ticket's 3 blank lines.
         [Fact]
         public void PrintSendsTheHandoverSlip()
         {
             string queue = Devices.QueueFile();
-            Devices.Run(() => new PosPrint(1).Print(Handover(2)));
-            AssertOnePage(Devices.WaitForJob(queue), 230, ItemHeight * 13 + TitleHeight);
+            PosPrint posPrint = new PosPrint(1);
+            Devices.Run(() => posPrint.Print(Tickets.Create(MdcType.Medicine, "58mm", 0, true, 1, 0)));
+            Devices.WaitForJob(queue);
+            queue = Devices.QueueFile();
+            Devices.Run(() => posPrint.Print(Handover(5)));
+            AssertOnePage(Devices.WaitForJob(queue), 230, ItemHeight * (10 + 5 + 3) + TitleHeight);
         }
 
         /// <summary>
