@@ -251,8 +251,7 @@ namespace CalmeVik.GBMMS.Windows.POS.Print
 
             //结算区域
             startY += itemFont.Height;
-            // On 78 mm, the right-hand cashier slot of the total line is filled with 0.
-            e.Graphics.DrawString(string.Format(SUM78, CurTicket.MdcChsData.Sum.PadRight(20, ' '), 0),
+            e.Graphics.DrawString(string.Format(SUM78, CurTicket.MdcChsData.Sum.PadRight(20, ' '), CurTicket.LoginID),
                 itemFont, bb, 10, startY);
             startY += itemFont.Height;
             e.Graphics.DrawString(string.Format(PAYWAY78, CurTicket.Pay.PadRight(20, ' '), CurTicket.PayWay),
